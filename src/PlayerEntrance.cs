@@ -111,7 +111,7 @@ public class PlayerEntrance : MonoBehaviour
 	private bool playIs3D;
 	private int playWrappingSize;
 
-	private int mVRStyle = 1;		// default : 1 gvr ; 2 : ovr
+	public int mVRStyle = 1;		// default : 1 gvr ; 2 : ovr
 	private int mUIMode = 2;		// default : 2 ; 1 : 性能测试用
 
 	private bool highDefinition;
@@ -139,7 +139,7 @@ public class PlayerEntrance : MonoBehaviour
 		InitVRController("" + mVRStyle);
 		Init();
 		
-		playerAdapter = new Adapter_Android();
+		playerAdapter = Application.platform == RuntimePlatform.IPhonePlayer ? (IPlayerAdapter)new Adapter_iOS() : new Adapter_Android();
 		playerAdapter.Init();
 		playerAdapter.Start();
 	}
@@ -355,7 +355,6 @@ public class PlayerEntrance : MonoBehaviour
 		{
 			OVRInputProcess();
 		}
-		vrController.processInput();
 	}
 
 	void SetStayDeltaTime(string time)
@@ -441,27 +440,29 @@ public class PlayerEntrance : MonoBehaviour
 	{
 		int iVal = int.Parse(index);
 		if( iVal == 2) {
-			GameObject.Find("DeleteButton").SetActive(false);
-			GameObject.Find("InputContent").SetActive(true);
-			GameObject.Find("VideoDropdown").SetActive(true);
+			delButton.SetActive(false);
+			inputContent.gameObject.SetActive(true);
+			videoDropdown.gameObject.SetActive(true);
 		}else if( iVal == 3) {
-			GameObject.Find("DeleteButton").SetActive(false);
-			GameObject.Find("InputContent").SetActive(false);
-			GameObject.Find("VideoDropdown").SetActive(true);
+			delButton.SetActive(false);
+			inputContent.gameObject.SetActive(false);
+			videoDropdown.gameObject.SetActive(true);
 		}else if( iVal == 4) {
-			GameObject.Find("DeleteButton").SetActive(true);
-			GameObject.Find("InputContent").SetActive(true);
-			GameObject.Find("VideoDropdown").SetActive(true);
+			delButton.SetActive(true);
+			inputContent.gameObject.SetActive(true);
+			videoDropdown.gameObject.SetActive(true);
 		}else {
-			GameObject.Find("DeleteButton").SetActive(false);
-			GameObject.Find("InputContent").SetActive(false);
-			GameObject.Find("VideoDropdown").SetActive(false);
+			delButton.SetActive(false);
+			inputContent.gameObject.SetActive(false);
+			videoDropdown.gameObject.SetActive(false);
 		}
 		mUIMode = iVal;
 	}
 
 	public void OnGUI()
 	{
+		vrController.processInput();
+
 		// only for 性能测试
 		if (mUIMode != 1)
 			return;
@@ -497,6 +498,13 @@ public class PlayerEntrance : MonoBehaviour
 		RaycastHit hit;
 		if (Physics.Raycast(mainCamera.transform.position, mainCamera.transform.forward, out hit))  
 		{
+			lastHitObjectName = curHitObjectName;
+			curHitObjectName = hit.collider.gameObject.name;
+			// A target change resets the timer before the new target's branch runs.
+			if(!curHitObjectName.Equals(lastHitObjectName)) {
+				hitStayDelta = 0;
+			}
+
 			if( !hit.collider.gameObject.name.Equals("DefinitionText") )
 			{
 				SDAnimation.GetComponent<Image>().fillAmount = 0;
@@ -593,16 +601,6 @@ public class PlayerEntrance : MonoBehaviour
 				
 				changeVolumeAnimation(volumeLevel);
 			}
-			
-			// Compares the previous frame's two names, so a target change resets the timer one
-			// frame late.
-			if(!curHitObjectName.Equals(lastHitObjectName)) {
-				hitStayDelta = 0;
-			}
-			
-			lastHitObjectName = curHitObjectName;
-			curHitObjectName = hit.collider.gameObject.name;
-			
 		} else {
 			hitStayDelta = 0;
 			if(isPause) {
@@ -950,17 +948,16 @@ public class PlayerEntrance : MonoBehaviour
 		int horizontalSide = 1;
 		int verticalSide = 1;
 		
-		// This loop also ends only on a break. A yaw exactly on a step edge, such as 22.5 with
-		// angles 45, is taken by neither strict test, so horizontalSide keeps growing without
-		// bound.
+		// This loop also ends only on a break. A yaw on a step edge, such as 22.5 with angles 45,
+		// belongs to the side that starts there.
 		while ( true ) {
-			if( cameraAnglesY > 360 - startAngle || cameraAnglesY < startAngle) {
+			if( cameraAnglesY >= 360 - startAngle || cameraAnglesY < startAngle) {
 				horizontalSide = 0;
 				verticalSide = caculateVerticalSide(angles, cameraAnglesX);
 				break;
 			}
 			
-			if( startAngle2 < cameraAnglesY && cameraAnglesY < startAngle2 + angles ) {
+			if( startAngle2 <= cameraAnglesY && cameraAnglesY < startAngle2 + angles ) {
 				verticalSide = caculateVerticalSide(angles, cameraAnglesX);
 				break;
 			}
@@ -1118,8 +1115,8 @@ public class PlayerEntrance : MonoBehaviour
 		int cubeCenterIndex = (int) (180/angles);
 		int ccSideIndex = 1;
 		
-		// The loop only ends on a break. A pitch that lands exactly on a step boundary matches no
-		// strict comparison, so the search keeps going until a later test catches it.
+		// The loop only ends on a break. A pitch on a step boundary belongs to the step that starts
+		// there.
 		while ( true ) {
 			if( cameraAnglesX >= 270 && cameraAnglesX < 270 + startAngle) {
 				ccSideIndex = 0;
@@ -1136,7 +1133,7 @@ public class PlayerEntrance : MonoBehaviour
 				break;
 			}
 			
-			if( lastStartAngle < cameraAnglesX && cameraAnglesX < lastStartAngle + angles) {
+			if( lastStartAngle <= cameraAnglesX && cameraAnglesX < lastStartAngle + angles) {
 				break;
 			}
 			ccSideIndex++;
@@ -1209,12 +1206,11 @@ public class PlayerEntrance : MonoBehaviour
 		}
 
 		// A new tag is appended to "$VideoNameList" and to the dropdown. An existing tag only has
-		// its stored value overwritten. The Contains check is a substring match, so a tag inside a
-		// longer name is taken as already listed.
+		// its stored value overwritten. A tag is already listed only where a whole name matches it.
 		string value = PlayerPrefs.GetString (tag, string.Empty);
 		if (value.Equals (string.Empty)) {
 			string videoNameList = PlayerPrefs.GetString ("$VideoNameList", string.Empty);
-			bool isExist = videoNameList.Contains (tag);
+			bool isExist = Array.IndexOf (videoNameList.Split ('|'), tag) >= 0;
 			if (videoNameList.Equals (string.Empty)) {
 				videoNameList = tag;
 			} else {
@@ -1393,21 +1389,27 @@ public class PlayerEntrance : MonoBehaviour
 	}
 
 	public void OnClickInnerMenuButton0 () {
+		OnClickInnerMenuByIndex(0);
 	}
 
 	public void OnClickInnerMenuButton1 () {
+		OnClickInnerMenuByIndex(1);
 	}
 
 	public void OnClickInnerMenuButton2 () {
+		OnClickInnerMenuByIndex(2);
 	}
 
 	public void OnClickInnerMenuButton3 () {
+		OnClickInnerMenuByIndex(3);
 	}
 
 	public void OnClickInnerMenuButton4 () {
+		OnClickInnerMenuByIndex(4);
 	}
 
 	public void OnClickInnerMenuButton5 () {
+		OnClickInnerMenuByIndex(5);
 	}
 
 	public void OVRInputProcess () {

@@ -52,8 +52,8 @@ public class GoogleVRControllerAdapter: IVRControllerAdapter {
 		if(isEnable!=isGestureMode){
 			isGestureMode=isEnable;
 			if(isGestureMode){
-				// Reapplies stored yaw with the opposite sign to TurnByTouchOffset's -angleX.
-				headObject.transform.localRotation = Quaternion.Euler(0, angleX, 0);
+				// Reapplies the stored yaw as TurnByTouchOffset set it.
+				headObject.transform.localRotation = Quaternion.Euler(0, -angleX, 0);
 			}else{
 				headObject.transform.localRotation = Quaternion.Euler(0, 0, 0);
 			}

@@ -202,7 +202,7 @@ public class YuvTester : MonoBehaviour {
 				int U = uPtr + i / 2;
 				int V = vPtr + i / 2;
 
-				Color c = yuvTorgb(src[Y], src[V], src[U]);
+				Color c = yuvTorgb(src[Y], src[U], src[V]);
 
 				if (count < 100) {
 					count++;
