@@ -267,7 +267,6 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None,
 		G,
 	}
 
@@ -334,7 +333,7 @@ namespace UnityEngine {
 		public static void DeleteKey (string key) { values.Remove (key); Save (); }
 		public static void DeleteAll () { values.Clear (); Save (); }
 
-		public static void Save () {
+		static void Save () {
 			if (file != null)
 				File.WriteAllText (file, JsonSerializer.Serialize (values));
 		}

@@ -127,13 +127,7 @@ public class MenuTests {
 
 	[Fact]
 	public void GearVRMenuWrapsAndPlaysTheChosenVideo () {
-		string prefs;
-		using (Player first = new Player ()) {
-			Player.Entrance.AddVideoToPlayList ("one|u1|0|0|16");
-			Player.Entrance.AddVideoToPlayList ("two|u2|0|1|16");
-			prefs = first.prefs;
-		}
-		using Player p = new Player (2, prefs).Run ("press Two", "frames 1");
+		using Player p = new Player (2, Player.Saved ("one|u1|0|0|16", "two|u2|0|1|16")).Run ("press Two", "frames 1");
 		Assert.True (Player.Find ("InnerMenuPanel").activeSelf);
 		foreach ((string button, int selected) in new[] { ("Down", 0), ("Up", 6), ("Up", 5), ("One", 5), ("Down", 6), ("Down", 0), ("Down", 1) }) {
 			p.Run ("press " + button, "frames 1");

@@ -21,6 +21,14 @@ public sealed class Player : IDisposable {
 		Run ("frames 1");
 	}
 
+	// The PlayerPrefs file of an earlier run that saved these videos.
+	public static string Saved (params string[] videos) {
+		using Player earlier = new Player ();
+		foreach (string video in videos)
+			Entrance.AddVideoToPlayList (video);
+		return earlier.prefs;
+	}
+
 	public static PlayerEntrance Entrance { get { return PlayerScene.player; } }
 	public string Output { get { return output.ToString (); } }
 

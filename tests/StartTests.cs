@@ -44,13 +44,7 @@ public class StartTests {
 
 	[Fact]
 	public void GearVRStartLabelsTheInnerMenuFromTheSavedList () {
-		string prefs;
-		using (Player first = new Player ()) {
-			Player.Entrance.AddVideoToPlayList ("one|u1|0|0|16");
-			Player.Entrance.AddVideoToPlayList ("two|u2|0|1|16");
-			prefs = first.prefs;
-		}
-		using Player p = new Player (2, prefs);
+		using Player p = new Player (2, Player.Saved ("one|u1|0|0|16", "two|u2|0|1|16"));
 		Assert.True (Player.Find ("OVRObject").activeSelf);
 		Assert.False (Player.Find ("GVRObject").activeSelf);
 		Assert.False (Player.Find ("VRModeButton").activeSelf);
