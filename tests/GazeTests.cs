@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 public class GazeTests {
-	static int Switches (Player p) { return p.Output.Split ('\n').Count (l => l.StartsWith ("android: VRPlayerSwitchStream")); }
+	static int Switches (Player p) { return p.Lines ("android: VRPlayerSwitchStream").Length; }
 	static float Fill (string path) { return Player.Get<Image> (path).fillAmount; }
 
 	[Theory]

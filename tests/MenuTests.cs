@@ -16,7 +16,7 @@ public class MenuTests {
 			Assert.Equal (mode.Skip (1).Select (shown => shown == 1), new[] { "DeleteButton", "InputContent", "VideoDropdown" }.Select (o => Player.Find (o).activeSelf));
 		}
 		p.Run ("click 960 150", "frames 1", "send vrplayer SetUIMode 1", "click 960 150", "frames 1", "click 1850 50", "frames 1");
-		Assert.Equal (new[] { "android: VRPlayerPlay(2)", "android: VRPlayerPlay(0)" }, p.Output.Split ('\n').Select (l => l.TrimEnd ()).Where (l => l.StartsWith ("android: VRPlayerPlay(")));
+		Assert.Equal (new[] { "android: VRPlayerPlay(2)", "android: VRPlayerPlay(0)" }, p.Lines ("android: VRPlayerPlay("));
 	}
 
 	[Fact]
@@ -59,7 +59,7 @@ public class MenuTests {
 		Player.Entrance.AddVideoToPlayList ("demo|file:///v.mp4|1|1|8");
 		Player.Entrance.AddVideoToPlayList ("file:///w.mp4|0|0|16");
 		p.Run ("send vrplayer Play demo", "pick file:///w.mp4", "send vrplayer Play missing");
-		Assert.Equal (new[] { "android: VRPlayerPlayVideo(file:///v.mp4, true, true, 8)", "android: VRPlayerPlayVideo(file:///w.mp4, false, false, 16)" }, p.Output.Split ('\n').Select (l => l.TrimEnd ()).Where (l => l.Contains ("PlayVideo")));
+		Assert.Equal (new[] { "android: VRPlayerPlayVideo(file:///v.mp4, true, true, 8)", "android: VRPlayerPlayVideo(file:///w.mp4, false, false, 16)" }, p.Lines ("android: VRPlayerPlayVideo"));
 	}
 
 	[Fact]
@@ -137,7 +137,7 @@ public class MenuTests {
 		p.Run ("press One", "frames 1");
 		Assert.False (Player.Find ("InnerMenuPanel").activeSelf);
 		p.Run ("send vrplayer OnClickInnerMenuButton0");
-		Assert.Equal (new[] { "android: VRPlayerPlayVideo(u2, false, true, 16)", "android: VRPlayerPlayVideo(u1, false, false, 16)" }, p.Output.Split ('\n').Select (l => l.TrimEnd ()).Where (l => l.Contains ("PlayVideo")));
+		Assert.Equal (new[] { "android: VRPlayerPlayVideo(u2, false, true, 16)", "android: VRPlayerPlayVideo(u1, false, false, 16)" }, p.Lines ("android: VRPlayerPlayVideo"));
 
 		VRController vr = (VRController)typeof(PlayerEntrance).GetField ("vrController", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (Player.Entrance);
 		p.Run ("send vrplayer ToggleVRMode", "send vrplayer ToggleGesture");

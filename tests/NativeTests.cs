@@ -5,7 +5,7 @@ public class NativeTests {
 	[Fact]
 	public void EveryAdapterCommandReachesTheNativePlayer () {
 		using Player p = new Player ();
-		int start = p.Output.Split ('\n').Length - 1;
+		int start = p.Lines ().Length;
 		IPlayerAdapter a = Player.Entrance.playerAdapter;
 		a.Start ();
 		a.Update ();
@@ -26,6 +26,6 @@ public class NativeTests {
 			"VRPlayerReload()", "VRPlayerShutdown()", "VRPlayerBack()", "VRPlayerPause()", "VRPlayerPlus()", "VRPlayerMinus()",
 			"VRPlayerSetVolume(0.5)", "VRPlayerSetVolume(1)", "VRPlayerPlay(2)", "VRPlayerSwitchStream(0205)", "VRPlayerSwitchDefination(sd)",
 			"VRPlayerPlayVideo(rtmp://live, true, false, 32)", "VRPlayerInit(vrplayer, displayForAndroid)", "VRPlayerPrepareToPlay()",
-		}.Select (l => "android: " + l), p.Output.Split ('\n').Skip (start).Select (l => l.TrimEnd ()).Where (l => l != ""));
+		}.Select (l => "android: " + l), p.Lines ().Skip (start));
 	}
 }

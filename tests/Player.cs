@@ -32,7 +32,8 @@ public sealed class Player : IDisposable {
 	public static PlayerEntrance Entrance { get { return PlayerScene.player; } }
 	public string Output { get { return output.ToString (); } }
 
-	public int Count (string line) { return Output.Split ('\n').Count (l => l.TrimEnd () == line); }
+	public string[] Lines (string start = "") { return Output.Split ('\n').Select (l => l.TrimEnd ()).Where (l => l != "" && l.StartsWith (start)).ToArray (); }
+	public int Count (string line) { return Lines ().Count (l => l == line); }
 
 	public Player Run (params string[] lines) {
 		foreach (string line in lines)
