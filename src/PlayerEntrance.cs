@@ -743,6 +743,8 @@ public class PlayerEntrance : MonoBehaviour
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		string texString = jo.Call<string>("createUnityTextureId");
+		jo.Dispose();
+		jc.Dispose();
 		 
 		if (VRPlayerOptions.Instance().support3d == false) {
 			display3(texString);

@@ -263,7 +263,7 @@ public class VRController {
 		// Button is placed near the bottom-right corner only in VR mode; otherwise it keeps its
 		// position.
 		float iconWidth = vrToggle.GetComponent<RectTransform> ().rect.width * mScreenRatio;
-		if(IsVRMode()){
+		if(vrControllerAdpter != null && IsVRMode()){
 			Vector3 v3=new Vector3(Screen.width-iconWidth*0.8f,iconWidth*0.5f,0);
 			vrToggle.transform.position =v3;
 		}

@@ -99,7 +99,7 @@ public class YuvTester : MonoBehaviour {
 				data[1] = (int)(yBytes[yIndex] - 0.3455 * (uBytes[vIndex] - 128) - 0.7169 * (vBytes[uIndex] - 128));
 				data[2] = (int)(yBytes[yIndex] + 1.779 * (uBytes[vIndex] - 128));
 
-				tex.SetPixel(i, j, new Color(CONVERT_ADJUST(data[0]), CONVERT_ADJUST(data[1]), CONVERT_ADJUST(data[2]), 1));
+				tex.SetPixel(j, i, new Color(CONVERT_ADJUST(data[0])/255.0f, CONVERT_ADJUST(data[1])/255.0f, CONVERT_ADJUST(data[2])/255.0f, 1));
 			}
 		}
 
@@ -145,7 +145,7 @@ public class YuvTester : MonoBehaviour {
 				}
 
 
-				tex.SetPixel(i, j, new Color(_r/255.0f, _g/255.0f, _b/255.0f));
+				tex.SetPixel(j, i, new Color(_r/255.0f, _g/255.0f, _b/255.0f));
 			}
 		}
 

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine {
-	public class AndroidJavaObject {
+	public class AndroidJavaObject : IDisposable {
 		readonly object instance;
 		readonly Type type;
 
@@ -24,6 +24,10 @@ namespace UnityEngine {
 		public T GetStatic<T> (string fieldName) {
 			object value = type.GetField (fieldName).GetValue (null);
 			return (T)(typeof(T) == typeof(AndroidJavaObject) ? new AndroidJavaObject (value, value.GetType ()) : value);
+		}
+
+		// The engine releases the Java reference here; there is none to release.
+		public void Dispose () {
 		}
 	}
 

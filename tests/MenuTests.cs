@@ -105,6 +105,8 @@ public class MenuTests {
 		Screen.width = 1920;
 		Assert.Equal (0.4f, Player.Find ("VRModeButton").transform.localScale.x, 4);
 		Assert.Equal (new Vector3 (1024 - 160 * 0.4f * 0.8f, 32, 0).ToString (), Player.Find ("VRModeButton").transform.position.ToString ());
+		Player.Find ("VRModeButton/VRImage").SetActive (true);
+		new VRController (0).Init ();
 	}
 
 	[Fact]

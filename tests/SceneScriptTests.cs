@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -44,12 +45,10 @@ public class SceneScriptTests {
 			Assert.Equal (w * h, plane.GetRawTextureData ().Count (b => b == value));
 		}
 
-		YuvTester tester = o.GetComponent<YuvTester> ();
-		tester.CPU3 (new byte[] { 41, 41, 41, 41, 240, 110 }, 2, 2);
-		Color blue = ((Texture2D)m.mainTexture).GetPixel (1, 1);
-		Assert.True (blue.b > 0.9f && blue.r < 0.1f, blue.ToString ());
-		tester.CPU3 (new byte[] { 81, 81, 81, 81, 90, 240 }, 2, 2);
-		Color red = ((Texture2D)m.mainTexture).GetPixel (1, 1);
-		Assert.True (red.r > 0.9f && red.b < 0.1f, red.ToString ());
+		foreach (string method in new[] { "CPU1", "CPU2", "CPU3" }) {
+			typeof(YuvTester).GetMethod (method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke (o.GetComponent<YuvTester> (), new object[] { new byte[] { 61, 61, 61, 61, 61, 61, 61, 61, 90, 240, 240, 110 }, 4, 2 });
+			Color red = ((Texture2D)m.mainTexture).GetPixel (0, 0), blue = ((Texture2D)m.mainTexture).GetPixel (3, 1);
+			Assert.True (red.r > 0.8f && red.b < 0.1f && blue.b > 0.9f && blue.r < 0.2f, method + " " + red + " " + blue);
+		}
 	}
 }
