@@ -15,6 +15,7 @@ public class Adapter_Android : IPlayerAdapter {
 	public Adapter_Android () {
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		jc.Dispose();
 	}
 	
 	public void Start () {
