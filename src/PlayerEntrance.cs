@@ -1179,11 +1179,8 @@ public class PlayerEntrance : MonoBehaviour
 			tag = items [0];
 			url = items [0];
 			isValidParamsList = int.TryParse (items [1], out isVideoLive);
-			isValidParamsList = isValidParamsList && isValidParamsList;
 			isValidParamsList = int.TryParse (items [2], out isVideoVR3D) && isValidParamsList;
-			isValidParamsList = isValidParamsList && isValidParamsList;
 			isValidParamsList = int.TryParse (items [3], out wrappingSize) && isValidParamsList;
-			isValidParamsList = isValidParamsList && isValidParamsList;
 			if ( isValidParamsList == false) {
 				PopTips ("参数列表中有非数字参数 : "+videoInfo);
 				return isValidParamsList;
@@ -1193,11 +1190,8 @@ public class PlayerEntrance : MonoBehaviour
 			tag = items [0];
 			url = items [1];
 			isValidParamsList = int.TryParse (items [2], out isVideoLive);
-			isValidParamsList = isValidParamsList && isValidParamsList;
 			isValidParamsList = int.TryParse (items [3], out isVideoVR3D) && isValidParamsList;
-			isValidParamsList = isValidParamsList && isValidParamsList;
 			isValidParamsList = int.TryParse (items [4], out wrappingSize) && isValidParamsList;
-			isValidParamsList = isValidParamsList && isValidParamsList;
 			if ( isValidParamsList == false) {
 				PopTips ("参数列表中有非数字参数 : "+videoInfo);
 				return isValidParamsList;
