@@ -888,12 +888,12 @@ public class PlayerEntrance : MonoBehaviour
 	/// </summary>
 	public void setVideoWidthAndHeight(string widthAndHeight)
 	{
-		string[] string1 = widthAndHeight.Split ('-');
+		string[] items = widthAndHeight.Split ('-');
 
-		videoW = int.Parse (string1.GetValue (0) as string);
-		videoH = int.Parse (string1.GetValue (1) as string);
-		videoLineW = int.Parse (string1.GetValue (2) as string);
-		videoEdgeSize = int.Parse (string1.GetValue (3) as string);
+		videoW = int.Parse (items [0]);
+		videoH = int.Parse (items [1]);
+		videoLineW = int.Parse (items [2]);
+		videoEdgeSize = int.Parse (items [3]);
 
 		switchStream = "0005";
 		rotationCubeWithSideName2("0005");
@@ -901,7 +901,7 @@ public class PlayerEntrance : MonoBehaviour
 		isSwitchDefinition = false;
 		playEof = false;
 
-		if (string1.GetValue(4) as string == "hd") {
+		if (items [4] == "hd") {
 			highDefinition = true;
 		} else {
 			highDefinition = false;
