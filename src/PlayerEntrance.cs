@@ -738,7 +738,7 @@ public class PlayerEntrance : MonoBehaviour
 	/// Called each frame from the native side. It pulls the current texture handles from the
 	/// Android activity and picks the stereo or mono path from VRPlayerOptions.
 	/// </summary>
-	public void displayForAndroid(string aaa){
+	public void displayForAndroid(string message){
 		 
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
@@ -917,7 +917,7 @@ public class PlayerEntrance : MonoBehaviour
 		rightModel.SetMaterialYUV(false);
 	}
 
-	public void onBack(string aaa){
+	public void onBack(string message){
 		leftModel.SetMaterialBlack();
 		rightModel.SetMaterialBlack();
 	}
