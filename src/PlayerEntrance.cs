@@ -1038,7 +1038,7 @@ public class PlayerEntrance : MonoBehaviour
 			Debug.Log("!!~ Unity : transformStreamID : Illegal streamID : "+streamID);
 			// Unknown stream counts fall back to ID 5, which is "0005", the same front view Init
 			// starts with.
-			return 0*1+5;
+			return 5;
 		}
 
 		return resultSID;
