@@ -37,7 +37,7 @@ public class PlayerEntrance : MonoBehaviour
 	private Texture2D _videoTextureRU = null;
 	private Texture2D _videoTextureRV = null;
 
-	private int i = 0;
+	private int loadingUpdateCount = 0;
 
 	private GameObject loadQuad;
 	private ArrayList loadList;
@@ -324,10 +324,10 @@ public class PlayerEntrance : MonoBehaviour
 		}
 
 		if(isLoading == true) {
-			i++;
+			loadingUpdateCount++;
 			// The spinner moves on one of its 8 frames every 5 updates. The text branch changes
 			// every 25 updates, though every branch writes the same string.
-			int frameCount1 = i / (5);
+			int frameCount1 = loadingUpdateCount / 5;
 			loadQuad.GetComponent<MeshRenderer> ().material.mainTexture = (Texture2D)loadList [frameCount1 % 8];
 
 			int frameCount2 = frameCount1 / 5;
