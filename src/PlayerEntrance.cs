@@ -945,7 +945,6 @@ public class PlayerEntrance : MonoBehaviour
 		
 		double startAngle = (angles/2); // ( = 22.5 )
 		double startAngle2 = startAngle;
-		double lastStartAngle = 270 + startAngle; // ( = 292.5 )
 		int cubeCenterIndex = (int) (90/angles); // ( = 2 )
 		int horizontalSide = 1;
 		int verticalSide = 1;
@@ -1287,7 +1286,7 @@ public class PlayerEntrance : MonoBehaviour
 				playerAdapter.Play (inputContent.text, false, false, 16);
 			}
 		} else {
-			bool result = AddVideoToPlayList (inputContent.text);
+			AddVideoToPlayList (inputContent.text);
 		}
 	}
 

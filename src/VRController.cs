@@ -222,7 +222,6 @@ public class VRController {
 
 	public void EnableVRMode(bool isEnable){
 		vrControllerAdpter.EnableVRMode (isEnable);
-		Image mVRToggleImage=vrToggle.gameObject.GetComponent<Image>();
 		if (isEnable) {
 			mVRImage.SetActive(false);
 			mPanoImage.SetActive(true);
@@ -293,7 +292,7 @@ public class VRController {
 			float dy = dragPos.y - lastDragPos.y;
 
 			// 根据偏移量修改londitude、latitude
-			TurnByTouchOffset(dragPos.x - lastDragPos.x,dragPos.y - lastDragPos.y);
+			TurnByTouchOffset(dx,dy);
 			
 			lastDragPos = dragPos;
 		}
