@@ -24,8 +24,8 @@ public class GoogleVRControllerAdapter: IVRControllerAdapter {
 
 	public void TurnByTouchOffset(float x,float y){
 		// Dividing by 5 makes a 100-pixel drag turn 20 degrees.
-		float angleDx = (x) / 5;
-		float angleDy = (y) / 5;
+		float angleDx = x / 5;
+		float angleDy = y / 5;
 		angleX += angleDx;
 		angleY += angleDy;
 		// Pitch is clamped to ±90 but never applied; only yaw reaches the rotation.
@@ -102,8 +102,8 @@ public class GearVRControllerAdpter:IVRControllerAdapter {
 	}
 	
 	public void TurnByTouchOffset(float x,float y){
-		float angleDx = (x) / 5;
-		float angleDy = (y) / 5;
+		float angleDx = x / 5;
+		float angleDy = y / 5;
 		angleX+=angleDx;
 		// Pitch is forced to zero, so drags only yaw the camera.
 		angleY=0;
