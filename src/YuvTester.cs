@@ -230,12 +230,12 @@ public class YuvTester : MonoBehaviour {
 	/// LoadImage resizes the texture to the encoded image, so 1024x1024 is only the starting size.
 	/// </summary>
 	void TestPNG() {
-		TextAsset trexAsset = Resources.Load ("spot_texture") as TextAsset; 
+		TextAsset texAsset = Resources.Load ("spot_texture") as TextAsset; 
 
-		Texture2D text = new Texture2D (1024, 1024, TextureFormat.RGBA32, false);
-		text.LoadImage (trexAsset.bytes);
+		Texture2D tex = new Texture2D (1024, 1024, TextureFormat.RGBA32, false);
+		tex.LoadImage (texAsset.bytes);
 
-		mat.mainTexture = text;
+		mat.mainTexture = tex;
 	}
 
 	// Update is called once per frame
