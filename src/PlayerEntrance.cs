@@ -1032,7 +1032,7 @@ public class PlayerEntrance : MonoBehaviour
 					hSide = 0;
 				}
 			}
-			resultSID = (hSide)*100 + vSide;
+			resultSID = hSide*100 + vSide;
 		} else {
 			Debug.Log("!!~ Unity : transformStreamID : Illegal streamID : "+streamID);
 			// Unknown stream counts fall back to ID 5, which is "0005", the same front view Init
